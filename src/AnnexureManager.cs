@@ -203,13 +203,15 @@ namespace allaVio.net
 
                     // An unshown multiline TextBox of the field's width lays the text out. The
                     // character at the bottom-right of the space that fits marks where the next
-                    // page's text begins.
+                    // page's text begins. Its handle is created first: without one the box
+                    // answers its last character.
                     TextBox a = new TextBox();
                     a.Multiline = true;
                     a.Width = annex.ContentFormat.TextWidth.ConvertTwipsToPixels(MeasureDirection.x);
                     a.Height = 5000;
                     a.Font = annex.ContentFormat.TextFont.WinFont;
                     a.TextAlign = annex.ContentFormat.TextAlign;
+                    a.CreateControl();
                     
                     a.Text = annex.Content.Replace("\r\n", "\r").Replace("\r", "\r\n");
                     var pointNo = a.GetCharIndexFromPosition(new Point(a.ClientSize.Width - 1, timesPage.ConvertTwipsToPixels(MeasureDirection.y)));
@@ -324,7 +326,7 @@ namespace allaVio.net
                         if (annexField != null && annexTitle != null)
                         {
                             Annexure annex = new Annexure(annexField);
-                            annex.Title = annexTitle.Attribute("Text").GetAttributeOrDefaut("Annex Title").ToString();
+                            annex.Title = annexTitle.Attribute("Value").GetAttributeOrDefaut("Annex Title").ToString();
                             annex.TitleFormat.TextFont = new TextFont(annexTitle.Attribute("TextFont").Value.ToString());
                             annex.TitleFormat.TextHeight = annexTitle.Coordinates.Height;
                             annex.TitleFormat.TextWidth = annexTitle.Coordinates.Width;

@@ -720,8 +720,9 @@ namespace allaVio.net
             if (pdfCreator1.Document.Modified != false)
             {
                 ShowProgress("Saving document, please wait..");
-                // This save writes from the stream's current position and no truncation comes
-                // first; after it, SetLength cuts off anything left beyond the new end.
+                // The stream is rewound so the save overwrites the file from its start; after
+                // it, SetLength cuts off anything left beyond the new end.
+                _fs.Position = 0;
                 pdfCreator1.Document.Save((System.IO.Stream)_fs, IacFileSaveOption.iacSaveNormal);
 
                 _fs.SetLength(_fs.Position);

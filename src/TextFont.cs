@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using allaVio_Utils;
+using allavio_Utils;
 
 namespace allaVio.net
 {
