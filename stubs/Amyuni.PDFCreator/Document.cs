@@ -67,10 +67,7 @@ namespace Amyuni.PDFCreator
             {
                 _values[name] = value;
             }
-            if (Document != null)
-            {
-                Document.Changed();
-            }
+            Document?.Changed();
         }
 
         internal void Init(string name, object value)
@@ -104,7 +101,7 @@ namespace Amyuni.PDFCreator
         internal const int LetterWidth = 12240;
         internal const int LetterLength = 15840;
 
-        private readonly PDFCreator _owner;
+        private readonly PDFCreator _owner;  // the view, never null
         private AttributeSet _attributes;
         private List<IacPage> _pages;
         private int _currentPage;
@@ -149,10 +146,7 @@ namespace Amyuni.PDFCreator
                 int zoom = Math.Max(10, Math.Min(1000, value));
                 if (zoom != _zoom)
                 {
-                    if (_owner != null)
-                    {
-                        _owner.CloseEditor(true);
-                    }
+                    _owner.CloseEditor(true);
                     _zoom = zoom;
                     Notify(true);
                 }
@@ -198,10 +192,6 @@ namespace Amyuni.PDFCreator
 
         public void ActivateObject(string name)
         {
-            if (_owner == null)
-            {
-                return;
-            }
             IacObject obj = string.IsNullOrEmpty(name) ? null : ObjectByName(name);
             if (obj == null)
             {
@@ -225,10 +215,7 @@ namespace Amyuni.PDFCreator
         {
             if (tool != IacCommandTool.iacToolSendToBack)
             {
-                if (_owner != null)
-                {
-                    _owner.DoCommandTool(tool);
-                }
+                _owner.DoCommandTool(tool);
                 return;
             }
             foreach (IacPage page in _pages)
@@ -246,10 +233,7 @@ namespace Amyuni.PDFCreator
         // Commits an editor whose text was changed, repaints and raises FireRefresh.
         public void Refresh()
         {
-            if (_owner != null)
-            {
-                _owner.CommitChangedEditor();
-            }
+            _owner.CommitChangedEditor();
             Notify(true);
         }
 
@@ -297,20 +281,14 @@ namespace Amyuni.PDFCreator
                 pages.Add(page);
             }
 
-            if (_owner != null)
-            {
-                _owner.CloseEditor(false);
-            }
+            _owner.CloseEditor(false);
             _attributes = attributes;
             _pageWidth = pageWidth;
             _pageLength = pageLength;
             _pages = pages;
             _currentPage = pages.Count > 0 ? 1 : 0;
             Modified = false;
-            if (_owner != null)
-            {
-                _owner.PageShown();
-            }
+            _owner.PageShown();
         }
 
         // Writes the whole document at the stream's position; the stream stays open.
@@ -360,10 +338,7 @@ namespace Amyuni.PDFCreator
         // folder), and the files' paths are written to standard output.
         public void Print(string printer, bool prompt)
         {
-            if (_owner != null)
-            {
-                _owner.CloseEditor(true);
-            }
+            _owner.CloseEditor(true);
             string folder = Environment.GetEnvironmentVariable("PRINT_DIR");
             if (string.IsNullOrEmpty(folder))
             {
@@ -405,28 +380,18 @@ namespace Amyuni.PDFCreator
         // Repaints the view, and with raise also raises FireRefresh.
         internal void Notify(bool raise)
         {
-            if (_owner != null)
-            {
-                _owner.Repaint(raise);
-            }
+            _owner.Repaint(raise);
         }
 
         internal void SetCurrentPage(int pageNumber)
         {
-            int page = Math.Max(Math.Min(1, _pages.Count), Math.Min(_pages.Count, pageNumber));
-            if (page == _currentPage)
+            if (Clamp(pageNumber) == _currentPage)
             {
                 return;
             }
-            if (_owner != null)
-            {
-                _owner.CloseEditor(true);
-            }
-            _currentPage = page;
-            if (_owner != null)
-            {
-                _owner.PageShown();
-            }
+            _owner.CloseEditor(true);
+            _currentPage = Clamp(pageNumber);
+            _owner.PageShown();
             Notify(true);
         }
 
@@ -437,10 +402,7 @@ namespace Amyuni.PDFCreator
             {
                 return;
             }
-            if (_owner != null)
-            {
-                _owner.CloseEditorOn(page);
-            }
+            _owner.CloseEditorOn(page);
             _pages.RemoveAt(index);
             if (_currentPage > index + 1 || _currentPage > _pages.Count)
             {
@@ -449,12 +411,14 @@ namespace Amyuni.PDFCreator
             Changed();
         }
 
+        private int Clamp(int pageNumber)
+        {
+            return Math.Max(Math.Min(1, _pages.Count), Math.Min(_pages.Count, pageNumber));
+        }
+
         private void RaiseProgress(int step)
         {
-            if (_owner != null)
-            {
-                _owner.RaiseProgress(_pages.Count, step);
-            }
+            _owner.RaiseProgress(_pages.Count, step);
         }
 
         private AttributeSet NewAttributes()
@@ -681,11 +645,7 @@ namespace Amyuni.PDFCreator
             {
                 return;
             }
-            PDFCreator owner = _document.Owner;
-            if (owner != null)
-            {
-                owner.CloseEditorOn(this);
-            }
+            _document.Owner.CloseEditorOn(this);
             Page.Objects.Remove(this);
             Page = null;
             Attributes.Document = null;
@@ -704,20 +664,12 @@ namespace Amyuni.PDFCreator
 
         public void ScrollIntoView()
         {
-            PDFCreator owner = _document.Owner;
-            if (owner != null)
-            {
-                owner.ScrollIntoView(this);
-            }
+            _document.Owner.ScrollIntoView(this);
         }
 
         public void Activate()
         {
-            PDFCreator owner = _document.Owner;
-            if (owner != null)
-            {
-                owner.Activate(this, false);
-            }
+            _document.Owner.Activate(this, false);
         }
 
         internal object Get(string name)
