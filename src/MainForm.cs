@@ -19,6 +19,10 @@ namespace allaVio.net
             {
                 DocumentForm doc = new DocumentForm(filePath);
                 doc.MdiParent = this;
+                // Mono raises no MdiChildActivate when a child is clicked or closed, so the
+                // child's own events update the window too.
+                doc.Activated += MainForm_MdiChildActivate;
+                doc.FormClosed += MainForm_MdiChildActivate;
                 doc.Show();
             }
             catch (Exception ex)
