@@ -19,10 +19,9 @@ namespace allaVio.net
             {
                 DocumentForm doc = new DocumentForm(filePath);
                 doc.MdiParent = this;
-                // Mono raises no MdiChildActivate when a child is clicked or closed, so the
-                // child's own events update the window too.
+                // Mono raises no MdiChildActivate when a child is clicked, so the child's own
+                // Activated updates the window too.
                 doc.Activated += MainForm_MdiChildActivate;
-                doc.FormClosed += MainForm_MdiChildActivate;
                 doc.Show();
             }
             catch (Exception ex)
