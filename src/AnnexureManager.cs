@@ -186,6 +186,7 @@ namespace allaVio.net
                     annTitle.Attribute("TextFont").Value = annex.TitleFormat.TextFont.FontString;
                     annTitle.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.TitleFormat.TextAlign);
                     annTitle.Attribute("Value").Value = annex.Title;
+                    annTitle.Attribute("Editable").Value = true;
                     annTitle.Coordinates = new Rectangle(xPos, yPos, annex.TitleFormat.TextWidth, annex.TitleFormat.TextHeight);
                     
                     yPos += annex.TitleFormat.TextHeight + space;
@@ -337,8 +338,10 @@ namespace allaVio.net
                             var annexContent = acObj.GetObjectType() == IacObjectType.acText ? acObj.Attribute("Value") : acObj.Attribute("Text");
                             annex.Content = annexContent.GetAttributeOrDefaut("Annex Content").ToString();
                             annex.ContentFormat.TextFont = new TextFont(acObj.Attribute("TextFont").Value.ToString());
-                            annex.ContentFormat.TextHeight = acObj.Coordinates.Height;
+                            // The content field is one page tall; the content's own height
+                            // decides how many pages it takes.
                             annex.ContentFormat.TextWidth = acObj.Coordinates.Width;
+                            annex.ContentFormat.TextHeight = Math.Max(MathUtil.ToTwips(Utils.GetTextHeight(annex), MeasurementUnits.pt, MeasureDirection.Vertical) + 100, 1000);
                             annex.ContentFormat.TextAlign = AlignConverter.ToWindowsAllign((IacHorzAlign)acObj.Attribute("HorzAlign").Value);
 
                             AddAnnexure(annex);
