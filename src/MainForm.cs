@@ -9,7 +9,14 @@ namespace allaVio.net
         {
             InitializeComponent();
             UpdateDocumentItems();
+            // Mono raises MdiChildActivate for only some of the ways the active child changes
+            // (not for a click inside a page, nor when a child closes), so the window also looks
+            // for a change whenever it is idle.
+            Application.Idle += MainForm_Idle;
+            Disposed += delegate { Application.Idle -= MainForm_Idle; };
         }
+
+        private Form _shownDocument;
 
         private DocumentForm ActiveDocument { get { return ActiveMdiChild as DocumentForm; } }
 
@@ -19,9 +26,6 @@ namespace allaVio.net
             {
                 DocumentForm doc = new DocumentForm(filePath);
                 doc.MdiParent = this;
-                // Mono raises no MdiChildActivate when a child is clicked, so the child's own
-                // Activated updates the window too.
-                doc.Activated += MainForm_MdiChildActivate;
                 doc.Show();
             }
             catch (Exception ex)
@@ -46,6 +50,8 @@ namespace allaVio.net
         {
             DocumentForm doc = ActiveDocument;
             cboZoom.Enabled = doc != null;
+            // Mono's box goes on showing a picked zoom when its text is emptied, so the pick goes first.
+            cboZoom.SelectedIndex = -1;
             cboZoom.Text = doc == null ? "" : doc.PDF.Document.ZoomFactor.ToString() + "%";
         }
 
@@ -71,6 +77,15 @@ namespace allaVio.net
         private void MainForm_MdiChildActivate(object sender, EventArgs e)
         {
             UpdateDocumentItems();
+        }
+
+        private void MainForm_Idle(object sender, EventArgs e)
+        {
+            if (ActiveMdiChild != _shownDocument)
+            {
+                _shownDocument = ActiveMdiChild;
+                UpdateDocumentItems();
+            }
         }
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)

@@ -46,12 +46,14 @@ namespace FormEditor.Tests
             }
         }
 
+        /// <summary>Runs the message loop's work for a while: messages, then its Idle.</summary>
         public static void Pump(int milliseconds = 200)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             do
             {
                 Application.DoEvents();
+                Application.RaiseIdle(EventArgs.Empty);
                 Thread.Sleep(10);
             }
             while (DateTime.Now < end);
