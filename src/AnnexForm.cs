@@ -13,6 +13,10 @@ namespace allaVio.net
         public AnnexForm(Annexure annex)
         {
             InitializeComponent();
+            // Mono gives each TextBox a stock menu that opens in place of its ContextMenuStrip;
+            // taking it off lets the designer's menu open.
+            txtTitle.ContextMenu = null;
+            txtContent.ContextMenu = null;
             this.Annexure = annex;
         }
 
@@ -89,9 +93,9 @@ namespace allaVio.net
 
         private int GetTextHeight(TextBox tBox)
         {
-            // The text is measured with TextBox wrapping rules at the box's current client width,
-            // so the height depends on the width set from the annexure.
-            return TextRenderer.MeasureText(tBox.Text, tBox.Font, tBox.ClientSize, TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak).Height;
+            // The text is measured as a TextBox of the box's width lays it out, so the height
+            // depends on the width set from the annexure.
+            return Utils.GetTextHeight(tBox.Text, tBox.Font, tBox.Width);
         }
 
         private void leftAlignToolStripMenuItem_Click(object sender, EventArgs e)

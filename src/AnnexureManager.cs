@@ -203,9 +203,9 @@ namespace allaVio.net
                     annContent.Coordinates = new Rectangle(xPos, yPos, annex.ContentFormat.TextWidth, timesPage);
 
                     // An unshown multiline TextBox of the field's width lays the text out. The
-                    // character at the bottom-right of the space that fits marks where the next
-                    // page's text begins. Its handle is created first: without one the box
-                    // answers its last character.
+                    // first character of the line that crosses the bottom of the space marks
+                    // where the next page's text begins, so a page keeps whole lines only. Its
+                    // handle is created first: without one the box answers its last character.
                     TextBox a = new TextBox();
                     a.Multiline = true;
                     a.Width = annex.ContentFormat.TextWidth.ConvertTwipsToPixels(MeasureDirection.x);
@@ -215,7 +215,7 @@ namespace allaVio.net
                     a.CreateControl();
                     
                     a.Text = annex.Content.Replace("\r\n", "\r").Replace("\r", "\r\n");
-                    var pointNo = a.GetCharIndexFromPosition(new Point(a.ClientSize.Width - 1, timesPage.ConvertTwipsToPixels(MeasureDirection.y)));
+                    var pointNo = a.GetCharIndexFromPosition(new Point(0, timesPage.ConvertTwipsToPixels(MeasureDirection.y)));
                     // oldText keeps the CRLF form, so indices from the TextBox line up with
                     // Substring.
                     var oldText = a.Text;
@@ -238,8 +238,14 @@ namespace allaVio.net
                         // The box is reloaded with the remainder, so the next index is relative to
                         // it and measured against a full page height.
                         a.Text = cont.Replace("\r\n", "\r").Replace("\r", "\r\n");
-                        pointNo = a.GetCharIndexFromPosition(new Point(a.ClientSize.Width - 1, pageHeight.ConvertTwipsToPixels(MeasureDirection.y)));
-                        
+                        pointNo = a.GetCharIndexFromPosition(new Point(0, pageHeight.ConvertTwipsToPixels(MeasureDirection.y)));
+
+                        // Pages keep whole lines only, so text that still runs past the last
+                        // counted page takes one more.
+                        if (i == annex.PageCount && Utils.GetTextHeight(a.Text, a.Font, a.Width) > pageHeight.ConvertTwipsToPixels(MeasureDirection.y))
+                        {
+                            annex.PageCount++;
+                        }
                     }
 
                     //Clear old annexure fields from schedule pages

@@ -55,12 +55,31 @@ namespace allavio_Utils
         {
             int width = annex.ContentFormat.TextWidth.ConvertTwipsToPixels(MeasureDirection.x);
             string text = annex.Content.Replace("\r\n", "\r").Replace("\r", "\r\n");
-            int height = TextRenderer.MeasureText(text, annex.ContentFormat.TextFont.WinFont, new Size(width, 0), TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak).Height;
+            int height = GetTextHeight(text, annex.ContentFormat.TextFont.WinFont, width);
             return height * 72.0 / MathUtil.ScreenDpi(MeasureDirection.y);
         }
 
-        // The text before the first character that falls below the field's box, found the way
-        // CreateAnnexures finds a page break.
+        /// <summary>
+        /// The text's height in pixels as a multi-line TextBox of this width lays it out, the way
+        /// CreateAnnexures finds its page breaks: from the box's top to the last line's bottom.
+        /// </summary>
+        public static int GetTextHeight(string text, Font font, int width)
+        {
+            using (TextBox measure = new TextBox())
+            {
+                measure.Multiline = true;
+                measure.Width = width;
+                measure.Height = 5000;
+                measure.Font = font;
+                measure.CreateControl();
+                // A character on a line of its own after the text stands where the text ends.
+                measure.Text = text + "\r\n.";
+                return measure.GetPositionFromCharIndex(measure.Text.Length - 1).Y;
+            }
+        }
+
+        // The text of the lines that fit whole in the field's box, found the way CreateAnnexures
+        // finds a page break.
         private static string VisibleText(IacObject field)
         {
             string text = field.Attribute("Value").GetAttributeOrDefaut("").ToString().Replace("\r\n", "\r").Replace("\r", "\r\n");
@@ -74,7 +93,7 @@ namespace allavio_Utils
                 measure.Font = new TextFont(field.Attribute("TextFont").Value.ToString()).WinFont;
                 measure.CreateControl();
                 measure.Text = text;
-                int end = measure.GetCharIndexFromPosition(new Point(measure.ClientSize.Width - 1, box.Height.ConvertTwipsToPixels(MeasureDirection.y)));
+                int end = measure.GetCharIndexFromPosition(new Point(0, box.Height.ConvertTwipsToPixels(MeasureDirection.y)));
                 return text.Substring(0, end);
             }
         }

@@ -16,8 +16,8 @@ namespace FormEditor.Tests
     /// </summary>
     public class AnnexureTests
     {
-        // About three pages of text at the field's 10 pt font.
-        private static readonly string LongText = string.Join("\r", Enumerable.Range(1, 150)
+        // A little over two pages of text at the field's 10 pt font.
+        private static readonly string LongText = string.Join("\r", Enumerable.Range(1, 111)
             .Select(i => "Clause " + i.ToString("000") + ": the tenant shall keep the premises clean, tidy and in good repair."));
 
         [Fact]
@@ -66,16 +66,34 @@ namespace FormEditor.Tests
                 Assert.Equal("SPECIAL TERMS", Docs.Value(form, "acFieldAnnexTitle_Terms"));
 
                 // Each continuation goes on where the page before it stops: a proper, non-empty
-                // suffix of the text before it, one page further on.
+                // suffix of the text before it that starts a line, one page further on.
                 string previous = (string)Docs.Value(form, "acFieldAnnexField_Terms");
                 Assert.Equal(LongText, previous);
                 int pages = 1;
+                IacObject last = doc.ObjectByName("acFieldAnnexField_Terms");
                 for (string name; doc.ObjectByName(name = "acFieldAnnexField_Terms_Continued_" + pages.ToString("000")) != null; pages++)
                 {
+                    last = doc.ObjectByName(name);
                     string text = (string)Docs.Value(form, name);
                     Assert.True(text.Length > 0 && text.Length < previous.Length && previous.EndsWith(text), name);
+                    Assert.EndsWith("\r", previous.Substring(0, previous.Length - text.Length));
                     Assert.Equal(3 + pages, Page(form, name));
                     previous = text;
+                }
+
+                // The content's measured height, which counts its pages, and the last page's box
+                // hold all their lines as a TextBox of the content's width lays them out.
+                using (TextBox box = new TextBox { Multiline = true, Font = new Font("Arial", 10) })
+                {
+                    box.Width = last.Coordinates.Width.ConvertTwipsToPixels(MeasureDirection.x);
+                    box.CreateControl();
+                    Func<string, int, bool> fits = (text, twips) =>
+                    {
+                        box.Text = text.Replace("\r", "\r\n");
+                        return box.GetPositionFromCharIndex(box.TextLength - 1).Y + box.Font.Height <= twips.ConvertTwipsToPixels(MeasureDirection.y);
+                    };
+                    Assert.True(fits(LongText, Annexure(form, "Terms").ContentFormat.TextHeight - 100));
+                    Assert.True(fits(previous, last.Coordinates.Height));
                 }
                 Assert.True(pages > 1);
                 Assert.Equal(pages, Annexure(form, "Terms").PageCount);
