@@ -136,6 +136,7 @@ namespace allaVio.net
                 {
                     tBox.Font = fDialog.Font;
                 }
+                fDialog.Dispose();
             }
         }
 

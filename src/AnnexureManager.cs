@@ -247,6 +247,7 @@ namespace allaVio.net
                             annex.PageCount++;
                         }
                     }
+                    a.Dispose();
 
                     //Clear old annexure fields from schedule pages
                     source.Attribute("Value").Value = "";

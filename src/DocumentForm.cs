@@ -681,6 +681,9 @@ namespace allaVio.net
         {
             int X=p.X;
             int Y=p.Y;
+            // mouse_event without its move flags clicks where the pointer is, so the pointer is
+            // put on the saved point first.
+            Cursor.Position = p;
             // This sends a real left click at the screen point that was saved when the context
             // menu opened; it makes the control redraw the changed field.
             mouse_event(MOUSEEVENTF_LEFTDOWN, X, Y, 0, 0);
@@ -751,14 +754,28 @@ namespace allaVio.net
                 newStream = new FileStream(filePath, FileMode.Create);
                 pdfCreator1.Document.Save((System.IO.Stream)newStream, IacFileSaveOption.iacSaveNormal);
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 MessageBox.Show("The file could not be saved.\n\nPlease ensure that the file is not in use and that you have sufficient permissions to save to this location.", "Save Document", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                // A failed save lets the new file go, so the window keeps its own file and stays
+                // modified. Closing the new file may fail again on what it could not write.
+                if (newStream != null)
+                {
+                    try
+                    {
+                        newStream.Dispose();
+                    }
+                    catch (IOException)
+                    {
+                    }
+                    newStream = null;
+                }
+                return;
             }
             finally
             {
-                // Whenever the new stream was created, even if saving into it threw, it replaces
-                // _fs, so the window then holds and locks the new file.
+                // A new stream that was saved into replaces _fs, so the window then holds and
+                // locks the new file.
                 if (newStream != null)
                 {
                     if (_fs != null)
@@ -775,7 +792,7 @@ namespace allaVio.net
                 ShowProgress("");
             }
 
-            // Modified is cleared even when the save fails with an IOException.
+            // Modified is cleared only when the save succeeded.
             pdfCreator1.Document.Modified = false;
         }
 
@@ -789,7 +806,7 @@ namespace allaVio.net
                 newStream = new FileStream(filePath, FileMode.Create);
                 pdfCreator1.Document.Save((System.IO.Stream)newStream, IacFileSaveOption.iacSaveNormal);
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 MessageBox.Show("The file could not be saved.\n\nPlease ensure that the file is not in use and that you have sufficient permissions to save to this location.", "Export to PDF", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -798,8 +815,14 @@ namespace allaVio.net
                 if (newStream != null)
                 {
                     // An export is a one-off copy; the window keeps its own file and name, unlike
-                    // SaveFormAs.
-                    newStream.Dispose();
+                    // SaveFormAs. Closing it may fail again on what a failed export could not write.
+                    try
+                    {
+                        newStream.Dispose();
+                    }
+                    catch (IOException)
+                    {
+                    }
                 }
                 ShowProgress("");
             }
@@ -896,10 +919,9 @@ namespace allaVio.net
                 // http://msdn.microsoft.com/en-us/library/system.windows.forms.control.modifierkeys.aspx
                 bool shift = Control.ModifierKeys == Keys.Shift;
 
-                // If the last selected name is not in the tab order, FirstOrDefault yields a
-                // default pair with Key 0, so Tab moves to ordinal 1 and Shift+Tab to -1, which is
-                // absent and lets the key through.
-                int current = _objectOrder.Where(x => x.Value == _lastSelection.Name).FirstOrDefault().Key;
+                // If the last selected name is not in the tab order, current is -1, so Tab moves
+                // to ordinal 0 and Shift+Tab to -2, which is absent and lets the key through.
+                int current = _objectOrder.Where(x => x.Value == _lastSelection.Name).Select(x => x.Key).DefaultIfEmpty(-1).First();
                 int next = current + (shift ? -1 : 1);
 
                 if (_objectOrder.ContainsKey(next))
@@ -1213,6 +1235,7 @@ namespace allaVio.net
                 aField.Attribute("TextFont").Value = newTf.FontString;
                 aField.Refresh();
             }
+            fd.Dispose();
 
             IacEventArgs cr_eea = new IacEventArgs();
             cr_eea.acObject = aField;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using allavio_Utils;
 
 namespace allaVio.net
@@ -112,9 +113,9 @@ namespace allaVio.net
             // weight throws FormatException.
             string[] strArr = _fontString.Split(',');
             Name = strArr[0];
-            // Parsing uses the current culture, so a string written with a comma decimal separator
-            // breaks the split anyway.
-            Size = decimal.Parse(strArr[1]);
+            // The size is read and written with a '.' decimal separator whatever the culture, as a
+            // comma would split it in two.
+            Size = decimal.Parse(strArr[1], CultureInfo.InvariantCulture);
             Weight = int.Parse(strArr[2]);
             IsItalic = strArr[3] == "1";
             IsUnderline = strArr[4] == "1";
@@ -126,7 +127,7 @@ namespace allaVio.net
 
         private void MakeString()
         {
-            _fontString = Name + "," + Size.ToString() + "," + Weight.ToString() + "," + (IsItalic ? "1" : "0") + "," + (IsUnderline ? "1" : "0");
+            _fontString = Name + "," + Size.ToString(CultureInfo.InvariantCulture) + "," + Weight.ToString() + "," + (IsItalic ? "1" : "0") + "," + (IsUnderline ? "1" : "0");
         }
 
         private void BreakFont()
@@ -143,7 +144,7 @@ namespace allaVio.net
 
         private void MakeStringExtended()
         {
-            _fontString = Name + "," + Size.ToString() + "," + Weight.ToString() + "," + (IsItalic ? "1" : "0") + "," + (IsUnderline ? "1" : "0") + "," + (IsDunno ? "1" : "0") + "," + (IsStrikeThrough ? "1" : "0");
+            _fontString = Name + "," + Size.ToString(CultureInfo.InvariantCulture) + "," + Weight.ToString() + "," + (IsItalic ? "1" : "0") + "," + (IsUnderline ? "1" : "0") + "," + (IsDunno ? "1" : "0") + "," + (IsStrikeThrough ? "1" : "0");
         }
 
     }

@@ -269,6 +269,16 @@ namespace FormEditor.Tests
                 Assert.Equal("Al", Saved(path));
 
                 Docs.Edit(form, "Name", "Bo");
+                // A Save As or export that fails (a full disk, a folder it may not write to) is
+                // reported; the window keeps its file and its edits.
+                Ui.Dialogs dialogs = Ui.Answer(Ui.Press("OK"), Ui.Press("OK"), Ui.Press("OK"), Ui.Press("OK"));
+                form.SaveFormAs("/dev/full");
+                form.SaveFormAs("/sys/Copy.lfx");
+                form.ExportAs("/dev/full");
+                form.ExportAs("/sys/Export.pdf");
+                Assert.True(dialogs.Done);
+                Assert.Equal(copy, form.FileName);
+                Assert.True(form.PDF.Document.Modified);
                 string pdf = Path.Combine(Docs.Folder(), "Export.pdf");
                 form.ExportAs(pdf);
                 Assert.Equal(copy, form.FileName);
@@ -423,16 +433,21 @@ namespace FormEditor.Tests
             });
         }
 
-        // Rule: five- and seven-field font strings parse, and are written back as seven fields.
+        // Rule: five- and seven-field font strings parse, and are written back as seven fields,
+        // with a '.' in the size under a culture that writes a comma.
         [Theory]
-        [InlineData("Arial,10,400,0,0", "Arial,10,400,0,0,0,0")]
+        [InlineData("Arial,10.5,400,0,0", "Arial,10.5,400,0,0,0,0")]
         [InlineData("Times New Roman,12,700,1,0,0,1", "Times New Roman,12,700,1,0,0,1")]
         [InlineData("Arial,8,500,0,1,1,0", "Arial,8,500,0,1,1,0")]
         public void TextFontParsesAndWritesFontStrings(string text, string written)
         {
-            TextFont font = new TextFont(text);
-            Assert.Equal(written, font.FontString);
-            Assert.Equal(text.EndsWith(",1"), font.IsStrikeThrough);
+            Ui.Run(() =>
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                TextFont font = new TextFont(text);
+                Assert.Equal(written, font.FontString);
+                Assert.Equal(text.EndsWith(",1"), font.IsStrikeThrough);
+            });
         }
 
         // Rule: bold is a weight above 500; ToggleBold snaps to 400 or 700; the others flip.
