@@ -25,7 +25,7 @@ namespace allaVio.net
         private const int MOUSEEVENTF_RIGHTUP = 0x10;
 
         private FileStream _fs;
-        private tt _tt;
+        private ToolTipForm _toolTip;
         private string _filename = "";
         private bool _isElawform;
         private bool _requiresActivation;
@@ -1058,19 +1058,19 @@ namespace allaVio.net
             {
                 if (!_tooltipShowing && e.acObject.Attribute("Text") != null && e.acObject.Attribute("Text").Value != null)
                 {
-                    _tt.Location = Cursor.Position;
-                    _tt.BackgroundColor = System.Drawing.ColorTranslator.FromWin32((int)e.acObject.Attribute("BackColor").Value);
-                    _tt.TextColor = System.Drawing.ColorTranslator.FromWin32((int)e.acObject.Attribute("TextColor").Value);
-                    _tt.HelpText = e.acObject.Attribute("Text").Value.ToString();
+                    _toolTip.Location = Cursor.Position;
+                    _toolTip.BackgroundColor = System.Drawing.ColorTranslator.FromWin32((int)e.acObject.Attribute("BackColor").Value);
+                    _toolTip.TextColor = System.Drawing.ColorTranslator.FromWin32((int)e.acObject.Attribute("TextColor").Value);
+                    _toolTip.HelpText = e.acObject.Attribute("Text").Value.ToString();
                     
-                    _tt.Show();
+                    _toolTip.Show();
                     _tooltipShowing = true;
                 }
             }
             else
             {
                 _tooltipShowing = false;
-                _tt.Hide();
+                _toolTip.Hide();
             }
 
             return 1;
@@ -1309,8 +1309,8 @@ namespace allaVio.net
 
         private void DocumentForm_Load(object sender, EventArgs e)
         {
-            _tt = new tt();
-            this.AddOwnedForm(_tt);
+            _toolTip = new ToolTipForm();
+            this.AddOwnedForm(_toolTip);
         }
 
         private void DocumentForm_FormClosing(object sender, FormClosingEventArgs e)

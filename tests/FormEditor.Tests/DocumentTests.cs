@@ -165,7 +165,7 @@ namespace FormEditor.Tests
                     Docs.ExpDate(doc.GetPage(1), Day(60));
                     Note(doc.GetPage(1));
                 }));
-                tt tip = Ui.Field<tt>(form, "_tt");
+                ToolTipForm tip = Ui.Field<ToolTipForm>(form, "_toolTip");
 
                 MouseAt(form, 2000, 1500);
                 Assert.True(tip.Visible);

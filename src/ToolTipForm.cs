@@ -7,11 +7,11 @@ namespace allaVio.net
     /// The small window that shows a sticky note's text while the mouse is over the note. It
     /// opens where it is put, fits its text and never takes the focus.
     /// </summary>
-    public class tt : Form
+    public class ToolTipForm : Form
     {
         private Label lblHelpText;
 
-        public tt()
+        public ToolTipForm()
         {
             InitializeComponent();
         }
@@ -52,14 +52,14 @@ namespace allaVio.net
             this.lblHelpText.Name = "lblHelpText";
             this.lblHelpText.Padding = new System.Windows.Forms.Padding(4);
             // 
-            // tt
+            // ToolTipForm
             // 
             this.AutoSize = true;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.ClientSize = new System.Drawing.Size(10, 10);
             this.Controls.Add(this.lblHelpText);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            this.Name = "tt";
+            this.Name = "ToolTipForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.TopMost = true;
