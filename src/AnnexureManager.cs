@@ -18,9 +18,9 @@ namespace allaVio.net
             // Order matters here. BuildAnnexList calls AddAnnexure, which reads the orders built
             // first, and CreateAnnexures then rebuilds every annex page from that list.
             this.Document = document;
-            _annexTitlefont = new TextFont(Document.Attribute("DefaultFont").Value.ToString());
-            _annexTitlefont.Size = 18;
-            _annexTitlefont.ToggleBold();
+            _annexTitleFont = new TextFont(Document.Attribute("DefaultFont").Value.ToString());
+            _annexTitleFont.Size = 18;
+            _annexTitleFont.ToggleBold();
                         
             Annexures = new List<Annexure>();
             BuildAnnexOrders();
@@ -334,22 +334,22 @@ namespace allaVio.net
                         if (annexField != null && annexTitle != null)
                         {
                             Annexure annex = new Annexure(annexField);
-                            annex.Title = annexTitle.Attribute("Value").GetAttributeOrDefaut("Annex Title").ToString();
+                            annex.Title = annexTitle.Attribute("Value").GetAttributeOrDefault("Annex Title").ToString();
                             annex.TitleFormat.TextFont = new TextFont(annexTitle.Attribute("TextFont").Value.ToString());
                             annex.TitleFormat.TextHeight = annexTitle.Coordinates.Height;
                             annex.TitleFormat.TextWidth = annexTitle.Coordinates.Width;
-                            annex.TitleFormat.TextAlign = AlignConverter.ToWindowsAllign((IacHorzAlign)annexTitle.Attribute("HorzAlign").Value);
+                            annex.TitleFormat.TextAlign = AlignConverter.ToWindowsAlign((IacHorzAlign)annexTitle.Attribute("HorzAlign").Value);
 
                             // Text objects hold their content in Value, and other object types
                             // hold it in Text.
                             var annexContent = acObj.GetObjectType() == IacObjectType.acText ? acObj.Attribute("Value") : acObj.Attribute("Text");
-                            annex.Content = annexContent.GetAttributeOrDefaut("Annex Content").ToString();
+                            annex.Content = annexContent.GetAttributeOrDefault("Annex Content").ToString();
                             annex.ContentFormat.TextFont = new TextFont(acObj.Attribute("TextFont").Value.ToString());
                             // The content field is one page tall; the content's own height
                             // decides how many pages it takes.
                             annex.ContentFormat.TextWidth = acObj.Coordinates.Width;
                             annex.ContentFormat.TextHeight = Math.Max(MathUtil.ToTwips(Utils.GetTextHeight(annex), MeasurementUnits.pt, MeasureDirection.Vertical) + 100, 1000);
-                            annex.ContentFormat.TextAlign = AlignConverter.ToWindowsAllign((IacHorzAlign)acObj.Attribute("HorzAlign").Value);
+                            annex.ContentFormat.TextAlign = AlignConverter.ToWindowsAlign((IacHorzAlign)acObj.Attribute("HorzAlign").Value);
 
                             AddAnnexure(annex);
 
@@ -403,7 +403,7 @@ namespace allaVio.net
        
         #endregion
 
-        private TextFont _annexTitlefont;
+        private TextFont _annexTitleFont;
         private Dictionary<string, int> _annexOrders;
     }
 }

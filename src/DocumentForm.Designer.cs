@@ -9,7 +9,7 @@ namespace allaVio.net
         private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem pasteToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripMenuItem allignToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem alignToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem leftToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem centreToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
@@ -45,7 +45,7 @@ namespace allaVio.net
             this.italicToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.underlineToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.strikethroughToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.allignToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.alignToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.leftToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.centreToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.rightJustifyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -83,7 +83,7 @@ namespace allaVio.net
             this.toolStripSeparator1,
             this.fontToolStripMenuItem,
             this.toolStripMenuItem1,
-            this.allignToolStripMenuItem,
+            this.alignToolStripMenuItem,
             this.toolStripSeparatorAnnexure,
             this.annexuresToolStripMenuItem});
             this.contextMenu1.Name = "contextMenu1";
@@ -174,16 +174,16 @@ namespace allaVio.net
             this.strikethroughToolStripMenuItem.Text = "Strikethrough";
             this.strikethroughToolStripMenuItem.Click += new System.EventHandler(this.formatMenuItem_Click);
             // 
-            // allignToolStripMenuItem
+            // alignToolStripMenuItem
             // 
-            this.allignToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.alignToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.leftToolStripMenuItem,
             this.centreToolStripMenuItem,
             this.rightJustifyToolStripMenuItem});
-            this.allignToolStripMenuItem.Name = "allignToolStripMenuItem";
-            this.allignToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
-            this.allignToolStripMenuItem.Text = "Align";
-            this.allignToolStripMenuItem.DropDownOpened += new System.EventHandler(this.allignToolStripMenuItem_Click);
+            this.alignToolStripMenuItem.Name = "alignToolStripMenuItem";
+            this.alignToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.alignToolStripMenuItem.Text = "Align";
+            this.alignToolStripMenuItem.DropDownOpened += new System.EventHandler(this.alignToolStripMenuItem_DropDownOpened);
             // 
             // leftToolStripMenuItem
             // 

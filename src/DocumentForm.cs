@@ -30,7 +30,7 @@ namespace allaVio.net
         private bool _isElawform;
         private bool _requiresActivation;
         private bool _tooltipShowing;
-        private bool _canceClick;
+        private bool _cancelClick;
         private string _docStatus;
         private IacObject _lastSelection;
         private Point _clickPoint;
@@ -168,7 +168,7 @@ namespace allaVio.net
                         // A missing Locked attribute counts as locked and a missing Editable
                         // counts as not editable, so objects without these attributes never join
                         // the tab order.
-                        if (!(bool)obj.Attribute("Locked").GetAttributeOrDefaut(true) && (bool)obj.Attribute("Editable").GetAttributeOrDefaut(false))
+                        if (!(bool)obj.Attribute("Locked").GetAttributeOrDefault(true) && (bool)obj.Attribute("Editable").GetAttributeOrDefault(false))
                         {
                             objType = obj.GetObjectType();
                             if (objType == IacObjectType.iacCheckBox || objType == IacObjectType.iacField || objType == IacObjectType.iacFiller)
@@ -389,7 +389,7 @@ namespace allaVio.net
 
                         // Suppressors are applied again every time edits are shown, so each target
                         // field's visibility follows its suppressor's current On or Off value.
-                        if ((bool)iObj.Attribute("Suppressor").GetAttributeOrDefaut(false))
+                        if ((bool)iObj.Attribute("Suppressor").GetAttributeOrDefault(false))
                         {
                             SuppressItem(iObj);
                         }
@@ -450,7 +450,7 @@ namespace allaVio.net
             //
             // this function uses the data in the attributes of the passed object to adminster one of our "Field Suppressors"
             //
-            bool suppress = suppressor.Attribute("Value").GetAttributeOrDefaut("Off").ToString() == "On";
+            bool suppress = suppressor.Attribute("Value").GetAttributeOrDefault("Off").ToString() == "On";
             string targetName = suppressor.Attribute("FieldToSuppress").Value.ToString();
 
             IacObject target = pdfCreator1.Document.ObjectByName(targetName);
@@ -507,7 +507,7 @@ namespace allaVio.net
             IacAttribute capsAttr = filler.Attribute("Caps");
             // Upper-casing applies only when the Caps attribute is true and the value is not
             // empty; a missing Caps attribute leaves the text as typed.
-            if ((bool)capsAttr.GetAttributeOrDefaut(false) && !filler.Attribute("Value").IsNullOrEmpty())
+            if ((bool)capsAttr.GetAttributeOrDefault(false) && !filler.Attribute("Value").IsNullOrEmpty())
             {
                 filler.Attribute("Value").Value = filler.Attribute("Value").Value.ToString().ToUpper();
             }
@@ -517,12 +517,12 @@ namespace allaVio.net
         {
             Annexure newAnnex = new Annexure(current);
 
-            newAnnex.Content = current.Attribute("Value").GetAttributeOrDefaut("Annex Content").ToString();
+            newAnnex.Content = current.Attribute("Value").GetAttributeOrDefault("Annex Content").ToString();
             newAnnex.ContentFormat.TextFont = current.Attribute("TextFont").IsNullOrEmpty() ? new TextFont(PDF.Document.Attribute("DefaultFont").Value.ToString()) : new TextFont(current.Attribute("TextFont").Value.ToString());
             // The annexure text width is the page width less 2840, a fixed margin in the
             // document's units.
             newAnnex.ContentFormat.TextWidth = pdfCreator1.Document.PageWidth - 2840;
-            newAnnex.ContentFormat.TextAlign = AlignConverter.ToWindowsAllign((IacHorzAlign)current.Attribute("HorzAlign").Value);
+            newAnnex.ContentFormat.TextAlign = AlignConverter.ToWindowsAlign((IacHorzAlign)current.Attribute("HorzAlign").Value);
 
             TextFont annexTitleFont = new TextFont(PDF.Document.Attribute("DefaultFont").Value.ToString());
             annexTitleFont.Size = 14;
@@ -690,7 +690,7 @@ namespace allaVio.net
             mouse_event(MOUSEEVENTF_LEFTUP, X, Y, 0, 0);
             // The flag makes the next mouse-down on the control be swallowed, so the synthetic
             // click does not change the selection or activation.
-            _canceClick = true;
+            _cancelClick = true;
         }
         private void RefreshByMouse()
         {
@@ -1041,9 +1041,9 @@ namespace allaVio.net
 
         private int pdfCreator1_FireMouseDown(object sender, IacEventArgs e)
         {
-            if (_canceClick)
+            if (_cancelClick)
             {
-                _canceClick = false;
+                _cancelClick = false;
                 return 0;
             }
 
@@ -1101,7 +1101,7 @@ namespace allaVio.net
             SendKeys.Send("^V");
         }
 
-        private void allignToolStripMenuItem_Click(object sender, EventArgs e)
+        private void alignToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
         {
             leftToolStripMenuItem.Checked = false;
             centreToolStripMenuItem.Checked = false;
@@ -1266,7 +1266,7 @@ namespace allaVio.net
                 // disabled.
                 editAnnexureToolStrip.Enabled = _lastSelection.Name.StartsWith("acCoverAnnex");
             }
-            else if (!(bool)canAnnexAttr.GetAttributeOrDefaut(false))
+            else if (!(bool)canAnnexAttr.GetAttributeOrDefault(false))
             {
                 annexuresToolStripMenuItem.Visible = false;
                 toolStripSeparatorAnnexure.Visible = false;

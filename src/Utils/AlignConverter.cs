@@ -21,7 +21,7 @@ namespace allavio_Utils
             }
         }
 
-        public static HorizontalAlignment ToWindowsAllign(IacHorzAlign align)
+        public static HorizontalAlignment ToWindowsAlign(IacHorzAlign align)
         {
             switch (align)
             {

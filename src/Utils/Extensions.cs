@@ -10,7 +10,7 @@ namespace allavio_Utils
             return attribute == null || attribute.Value == null || attribute.Value.ToString() == "";
         }
 
-        public static object GetAttributeOrDefaut(this IacAttribute attribute, object defaultValue)
+        public static object GetAttributeOrDefault(this IacAttribute attribute, object defaultValue)
         {
             return attribute.IsNullOrEmpty() ? defaultValue : attribute.Value;
         }

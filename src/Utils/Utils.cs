@@ -44,7 +44,7 @@ namespace allavio_Utils
                 content.Append(VisibleText(field));
             }
 
-            content.Append(annexField.Attribute("Value").GetAttributeOrDefaut("").ToString().Replace("\r\n", "\r"));
+            content.Append(annexField.Attribute("Value").GetAttributeOrDefault("").ToString().Replace("\r\n", "\r"));
             return content.ToString().Replace("\r\n", "\r");
         }
 
@@ -82,7 +82,7 @@ namespace allavio_Utils
         // finds a page break.
         private static string VisibleText(IacObject field)
         {
-            string text = field.Attribute("Value").GetAttributeOrDefaut("").ToString().Replace("\r\n", "\r").Replace("\r", "\r\n");
+            string text = field.Attribute("Value").GetAttributeOrDefault("").ToString().Replace("\r\n", "\r").Replace("\r", "\r\n");
             Rectangle box = field.Coordinates;
 
             using (TextBox measure = new TextBox())

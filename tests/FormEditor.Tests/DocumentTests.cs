@@ -241,7 +241,7 @@ namespace FormEditor.Tests
                     Ui.Pump(100);
                     Assert.Equal(align.Item2, Docs.Value(form, "Name", "HorzAlign"));
                 }
-                item("allign").ShowDropDown();
+                item("align").ShowDropDown();
                 Assert.True(item("rightJustify").Checked);
             });
         }
