@@ -50,7 +50,7 @@ namespace allaVio.net
         }
 
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             // Only an empty title is refused. DialogResult stays unset, so the dialog remains
             // open.
@@ -81,7 +81,7 @@ namespace allaVio.net
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             // With no control box on the form, this button is the way out. Answering No leaves the
             // dialog open.

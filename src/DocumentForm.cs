@@ -1139,7 +1139,7 @@ namespace allaVio.net
             RefreshByMouse();
         }
 
-        private void toolStripMenuItem1_DropDownOpened(object sender, EventArgs e)
+        private void formatToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
         {
             TextFont tf;
 

@@ -220,7 +220,7 @@ namespace FormEditor.Tests
                     item(step.Item1).PerformClick();
                     Assert.Equal("Arial,10," + step.Item2, Docs.Value(form, "Name", "TextFont"));
                 }
-                Docs.Item(form, "toolStripMenuItem1").ShowDropDown();
+                Docs.Item(form, "formatToolStripMenuItem").ShowDropDown();
                 Assert.False(item("bold").Checked);
                 Assert.True(item("italic").Checked);
 
