@@ -134,11 +134,11 @@ namespace allaVio.net
             
             int xPos = 1420;
             int space = 200;
-            int annexXPos = 1420;
-            int timesPage = 0;
+            int margin = 1420;
+            int firstPageHeight = 0;
             // The 1420-twip margin is taken off the top and bottom. For example, a page length of
             // 15840 leaves 13000.
-            int pageHeight = Document.PageLength - (annexXPos + annexXPos);
+            int pageHeight = Document.PageLength - (margin + margin);
             if (Annexures.Count > 0)
             {
 
@@ -156,13 +156,13 @@ namespace allaVio.net
                     }
 
                     annex.PageCount = 1;
-                    // timesPage is the content height that fits on the first page below the title.
-                    timesPage= pageHeight - annex.TitleFormat.TextHeight;
-                    if (annex.ContentFormat.TextHeight > timesPage)
+                    // firstPageHeight is the content height that fits on the first page below the title.
+                    firstPageHeight= pageHeight - annex.TitleFormat.TextHeight;
+                    if (annex.ContentFormat.TextHeight > firstPageHeight)
                     {
-                        int textLength = annex.ContentFormat.TextHeight - timesPage;
+                        int textLength = annex.ContentFormat.TextHeight - firstPageHeight;
                         // For example, with pageHeight 13000, title 300 and content 20000,
-                        // timesPage is 12700 and the excess is 7300. One pass gives PageCount 2,
+                        // firstPageHeight is 12700 and the excess is 7300. One pass gives PageCount 2,
                         // leaving -5700. An excess of exactly 0 still adds a page.
                         while (textLength >= 0)
                         {
@@ -173,7 +173,7 @@ namespace allaVio.net
 
                     }
                                         
-                    yPos += annexXPos;
+                    yPos += margin;
                     
                     
                     IacObject source = annex.Source;
@@ -200,30 +200,30 @@ namespace allaVio.net
                     annContent.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.ContentFormat.TextAlign); ;
                     annContent.Attribute("Value").Value = annex.Content.Replace("\r\n", "\r");
                     annContent.Attribute("Editable").Value = true;
-                    annContent.Coordinates = new Rectangle(xPos, yPos, annex.ContentFormat.TextWidth, timesPage);
+                    annContent.Coordinates = new Rectangle(xPos, yPos, annex.ContentFormat.TextWidth, firstPageHeight);
 
                     // An unshown multiline TextBox of the field's width lays the text out. The
                     // first character of the line that crosses the bottom of the space marks
                     // where the next page's text begins, so a page keeps whole lines only. Its
                     // handle is created first: without one the box answers its last character.
-                    TextBox a = new TextBox();
-                    a.Multiline = true;
-                    a.Width = annex.ContentFormat.TextWidth.ConvertTwipsToPixels(MeasureDirection.x);
-                    a.Height = 5000;
-                    a.Font = annex.ContentFormat.TextFont.WinFont;
-                    a.TextAlign = annex.ContentFormat.TextAlign;
-                    a.CreateControl();
+                    TextBox measure = new TextBox();
+                    measure.Multiline = true;
+                    measure.Width = annex.ContentFormat.TextWidth.ConvertTwipsToPixels(MeasureDirection.x);
+                    measure.Height = 5000;
+                    measure.Font = annex.ContentFormat.TextFont.WinFont;
+                    measure.TextAlign = annex.ContentFormat.TextAlign;
+                    measure.CreateControl();
                     
-                    a.Text = annex.Content.Replace("\r\n", "\r").Replace("\r", "\r\n");
-                    var pointNo = a.GetCharIndexFromPosition(new Point(0, timesPage.ConvertTwipsToPixels(MeasureDirection.y)));
+                    measure.Text = annex.Content.Replace("\r\n", "\r").Replace("\r", "\r\n");
+                    var pointNo = measure.GetCharIndexFromPosition(new Point(0, firstPageHeight.ConvertTwipsToPixels(MeasureDirection.y)));
                     // oldText keeps the CRLF form, so indices from the TextBox line up with
                     // Substring.
-                    var oldText = a.Text;
+                    var oldText = measure.Text;
                     for (int i = 2; i <= annex.PageCount ; i++)
                     {
                         Document.AddPage(Document.PageCount + 1);
                         curPage = Document.CurrentPage;
-                        yPos = annexXPos;
+                        yPos = margin;
                         string cont = oldText.Substring(pointNo);
                         oldText = cont;
                         // Continuation fields are suffixed 001, 002, and so on. ClearAnnexures
@@ -237,17 +237,17 @@ namespace allaVio.net
                         
                         // The box is reloaded with the remainder, so the next index is relative to
                         // it and measured against a full page height.
-                        a.Text = cont.Replace("\r\n", "\r").Replace("\r", "\r\n");
-                        pointNo = a.GetCharIndexFromPosition(new Point(0, pageHeight.ConvertTwipsToPixels(MeasureDirection.y)));
+                        measure.Text = cont.Replace("\r\n", "\r").Replace("\r", "\r\n");
+                        pointNo = measure.GetCharIndexFromPosition(new Point(0, pageHeight.ConvertTwipsToPixels(MeasureDirection.y)));
 
                         // Pages keep whole lines only, so text that still runs past the last
                         // counted page takes one more.
-                        if (i == annex.PageCount && Utils.GetTextHeight(a.Text, a.Font, a.Width) > pageHeight.ConvertTwipsToPixels(MeasureDirection.y))
+                        if (i == annex.PageCount && Utils.GetTextHeight(measure.Text, measure.Font, measure.Width) > pageHeight.ConvertTwipsToPixels(MeasureDirection.y))
                         {
                             annex.PageCount++;
                         }
                     }
-                    a.Dispose();
+                    measure.Dispose();
 
                     //Clear old annexure fields from schedule pages
                     source.Attribute("Value").Value = "";
@@ -282,10 +282,10 @@ namespace allaVio.net
             var i = 0;
             // Pages are 1-based. Orders run across all pages in page and object order, starting at
             // 0.
-            for (int page = 1; page < Document.PageCount + 1; page++)
+            for (int p = 1; p < Document.PageCount + 1; p++)
             {
-                IacPage doc = Document.GetPage(page);
-                ArrayList annObjs = doc.Attribute("Objects").Value as ArrayList;
+                IacPage page = Document.GetPage(p);
+                ArrayList annObjs = page.Attribute("Objects").Value as ArrayList;
                 foreach (object obj in annObjs)
                 {
                     IacObject acObj = obj as IacObject;
@@ -315,10 +315,10 @@ namespace allaVio.net
         private void BuildAnnexList()
         {
            
-            for (int page = 1; page < Document.PageCount + 1; page++)
+            for (int p = 1; p < Document.PageCount + 1; p++)
             {
-                IacPage doc = Document.GetPage(page);
-                ArrayList annObjs = doc.Attribute("Objects").Value as ArrayList;
+                IacPage page = Document.GetPage(p);
+                ArrayList annObjs = page.Attribute("Objects").Value as ArrayList;
                 foreach (object obj in annObjs)
                 {
                     IacObject acObj = obj as IacObject;
@@ -365,10 +365,10 @@ namespace allaVio.net
 
             Document.ActivateObject("");
 
-            for (int page = 1; page < Document.PageCount + 1; page++)
+            for (int p = 1; p < Document.PageCount + 1; p++)
             {
-                IacPage doc = Document.GetPage(page);
-                ArrayList annObjs = doc.Attribute("Objects").Value as ArrayList;
+                IacPage page = Document.GetPage(p);
+                ArrayList annObjs = page.Attribute("Objects").Value as ArrayList;
                 foreach (object obj in annObjs)
                 {
                     IacObject acObj = obj as IacObject;
@@ -386,12 +386,12 @@ namespace allaVio.net
                 }
             }
             //And delete empty pages
-            for (int doc = Document.PageCount; doc >= 1; doc--)
+            for (int p = Document.PageCount; p >= 1; p--)
             {
                 // Pages are visited from last to first so deleting one does not shift the numbers
                 // of pages still to check. Any page left with no objects is removed, not only
                 // annex pages.
-                IacPage page = Document.GetPage(doc);
+                IacPage page = Document.GetPage(p);
                 if (page.ObjectCount() == 0)
                 {
                     page.Delete(false);

@@ -1200,12 +1200,12 @@ namespace allaVio.net
 
             aField.Refresh();
 
-            IacEventArgs cr_eea = new IacEventArgs();
-            cr_eea.acObject = aField;
+            IacEventArgs changeArgs = new IacEventArgs();
+            changeArgs.acObject = aField;
 
             // The text-change handler is raised by hand so caps, group sync and live annexure
             // updates run after a format change, which fires no text event itself.
-            pdfCreator1_FireObjectTextChange(this, cr_eea);
+            pdfCreator1_FireObjectTextChange(this, changeArgs);
 
             _lastSelection = aField;
         }
@@ -1237,12 +1237,12 @@ namespace allaVio.net
             }
             fd.Dispose();
 
-            IacEventArgs cr_eea = new IacEventArgs();
-            cr_eea.acObject = aField;
+            IacEventArgs changeArgs = new IacEventArgs();
+            changeArgs.acObject = aField;
 
             // This runs even when the font dialog is cancelled, so the annexure and group updates
             // happen either way.
-            pdfCreator1_FireObjectTextChange(this, cr_eea);
+            pdfCreator1_FireObjectTextChange(this, changeArgs);
 
             _lastSelection = aField;
         }
