@@ -197,7 +197,7 @@ namespace allaVio.net
                     
                     annContent.Attribute("TextClipping").Value = true;
                     annContent.Attribute("TextFont").Value = annex.ContentFormat.TextFont.FontString;
-                    annContent.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.ContentFormat.TextAlign); ;
+                    annContent.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.ContentFormat.TextAlign);
                     annContent.Attribute("Value").Value = annex.Content.Replace("\r\n", "\r");
                     annContent.Attribute("Editable").Value = true;
                     annContent.Coordinates = new Rectangle(xPos, yPos, annex.ContentFormat.TextWidth, firstPageHeight);
@@ -231,7 +231,7 @@ namespace allaVio.net
                         IacObject annContinued = curPage.CreateObject(IacObjectType.acText, "acFieldAnnexField_" + source.Name + "_Continued_"+ (i - 1).ToString("000"));
                         annContinued.Attribute("Value").Value = cont.Replace("\r\n", "\r");
                         annContinued.Attribute("TextFont").Value = annex.ContentFormat.TextFont.FontString;
-                        annContinued.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.ContentFormat.TextAlign); ;
+                        annContinued.Attribute("HorzAlign").Value = AlignConverter.FromWindowsAlign(annex.ContentFormat.TextAlign);
                         annContinued.Attribute("Editable").Value = true;
                         annContinued.Coordinates = new Rectangle(xPos, yPos, annex.ContentFormat.TextWidth, pageHeight);
                         
@@ -307,7 +307,7 @@ namespace allaVio.net
             int result = 0;
             if (_annexOrders.ContainsKey(name))
             {
-                result = _annexOrders.Where(a => a.Key == name).First().Value;
+                result = _annexOrders[name];
             }
             return result;
         }

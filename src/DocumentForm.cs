@@ -45,9 +45,7 @@ namespace allaVio.net
 
             InitializeComponent();
             pdfCreator1.SetLicenseKey("Minonix Pty Ltd", "YOUR_LICENSE_CODE");
-            FileInfo fi = new FileInfo(filePath);
-            this.Text = fi.Name;
-            fi = null;
+            this.Text = new FileInfo(filePath).Name;
 
             _filename = filePath;
             
@@ -314,7 +312,7 @@ namespace allaVio.net
                     sm.Attribute("HorzAlign").Value = 3;
                     sm.Attribute("VertAlign").Value = 3;
                     sm.Attribute("TextFont").Value = 3;
-                    sm.Attribute("TextColor").Value = Convert.ToInt32(ColorTranslator.ToWin32(System.Drawing.Color.LightGray));
+                    sm.Attribute("TextColor").Value = ColorTranslator.ToWin32(System.Drawing.Color.LightGray);
 
                     // This TextFont overwrites the value 3 set on the same attribute a few lines
                     // above, so only the 150-size default font takes effect.
@@ -337,7 +335,7 @@ namespace allaVio.net
                 // The stream is truncated before saving so that a shorter save leaves no bytes of
                 // the earlier file behind.
                 _fs.SetLength(0);
-                pdfCreator1.Document.Save((System.IO.Stream)_fs, IacFileSaveOption.iacSaveNormal);
+                pdfCreator1.Document.Save(_fs, IacFileSaveOption.iacSaveNormal);
             }
         }
         private void RemoveWatermark()
@@ -360,7 +358,7 @@ namespace allaVio.net
                 // The same truncate-then-save sequence as AddWatermark, and it runs only when at
                 // least one mark was actually deleted.
                 _fs.SetLength(0);
-                pdfCreator1.Document.Save((System.IO.Stream)_fs, IacFileSaveOption.iacSaveNormal);
+                pdfCreator1.Document.Save(_fs, IacFileSaveOption.iacSaveNormal);
             }
         }
         private void ShowEdits(bool colourInEditBox)
@@ -384,7 +382,7 @@ namespace allaVio.net
                     {
                         if (iObj.Name.StartsWith("acCoverAnnex") || iObj.Name.StartsWith("acFieldAnnex"))
                         {
-                            iObj.Attribute("BackColor").Value = colourInEditBox ? annexBoxColour : Convert.ToInt32(-1);
+                            iObj.Attribute("BackColor").Value = colourInEditBox ? annexBoxColour : -1;
                         }
 
                         // Suppressors are applied again every time edits are shown, so each target
@@ -537,7 +535,7 @@ namespace allaVio.net
 
             AnnexForm af = new AnnexForm(newAnnex);
 
-            if (af.ShowDialog(this as IWin32Window) == DialogResult.OK)
+            if (af.ShowDialog(this) == DialogResult.OK)
             {
                 // Creating annexures removes and regenerates objects, so a reference kept from
                 // before would point at a deleted object.
@@ -637,7 +635,7 @@ namespace allaVio.net
                         // The content height is the measured text height in twips plus 100, and
                         // never less than 1000. For example, 30 pt at 20 twips per point gives 600
                         // + 100 = 700, which is raised to 1000.
-                        currentAnnex.ContentFormat.TextHeight = Math.Max(MathUtil.ToTwips((double)Utils.GetTextHeight(currentAnnex), MeasurementUnits.pt, MeasureDirection.Vertical) + 100, 1000);
+                        currentAnnex.ContentFormat.TextHeight = Math.Max(MathUtil.ToTwips(Utils.GetTextHeight(currentAnnex), MeasurementUnits.pt, MeasureDirection.Vertical) + 100, 1000);
                         annexField.Attribute("Editable").Value = false;
 
                         // clearsel all pages - this prevent Amyuni renders something funny with the annexure content fields
@@ -679,15 +677,13 @@ namespace allaVio.net
 
         private void DoMouseClick(Point p)
         {
-            int X=p.X;
-            int Y=p.Y;
             // mouse_event without its move flags clicks where the pointer is, so the pointer is
             // put on the saved point first.
             Cursor.Position = p;
             // This sends a real left click at the screen point that was saved when the context
             // menu opened; it makes the control redraw the changed field.
-            mouse_event(MOUSEEVENTF_LEFTDOWN, X, Y, 0, 0);
-            mouse_event(MOUSEEVENTF_LEFTUP, X, Y, 0, 0);
+            mouse_event(MOUSEEVENTF_LEFTDOWN, p.X, p.Y, 0, 0);
+            mouse_event(MOUSEEVENTF_LEFTUP, p.X, p.Y, 0, 0);
             // The flag makes the next mouse-down on the control be swallowed, so the synthetic
             // click does not change the selection or activation.
             _cancelClick = true;
@@ -720,13 +716,13 @@ namespace allaVio.net
             // Refreshing before reading Modified lets pending edits raise the flag, so the save is
             // not skipped.
             pdfCreator1.Document.Refresh();
-            if (pdfCreator1.Document.Modified != false)
+            if (pdfCreator1.Document.Modified)
             {
                 ShowProgress("Saving document, please wait..");
                 // The stream is rewound so the save overwrites the file from its start; after
                 // it, SetLength cuts off anything left beyond the new end.
                 _fs.Position = 0;
-                pdfCreator1.Document.Save((System.IO.Stream)_fs, IacFileSaveOption.iacSaveNormal);
+                pdfCreator1.Document.Save(_fs, IacFileSaveOption.iacSaveNormal);
 
                 _fs.SetLength(_fs.Position);
 
@@ -752,7 +748,7 @@ namespace allaVio.net
             try
             {
                 newStream = new FileStream(filePath, FileMode.Create);
-                pdfCreator1.Document.Save((System.IO.Stream)newStream, IacFileSaveOption.iacSaveNormal);
+                pdfCreator1.Document.Save(newStream, IacFileSaveOption.iacSaveNormal);
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
@@ -785,9 +781,7 @@ namespace allaVio.net
                     _fs = newStream;
                     _filename = filePath;
                     
-                    FileInfo fi = new FileInfo(filePath);
-                    this.Text = fi.Name;
-                    fi = null;
+                    this.Text = new FileInfo(filePath).Name;
                 }
                 ShowProgress("");
             }
@@ -804,7 +798,7 @@ namespace allaVio.net
             try
             {
                 newStream = new FileStream(filePath, FileMode.Create);
-                pdfCreator1.Document.Save((System.IO.Stream)newStream, IacFileSaveOption.iacSaveNormal);
+                pdfCreator1.Document.Save(newStream, IacFileSaveOption.iacSaveNormal);
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
@@ -842,7 +836,7 @@ namespace allaVio.net
             string tempPath = System.IO.Path.GetTempPath() + targetName;
 
             FileStream fStream = new FileStream(tempPath, FileMode.Create);
-            pdfCreator1.Document.Save((System.IO.Stream)fStream, IacFileSaveOption.iacSaveNormal);
+            pdfCreator1.Document.Save(fStream, IacFileSaveOption.iacSaveNormal);
             fStream.Dispose();
 
             return tempPath;
@@ -913,7 +907,7 @@ namespace allaVio.net
 
         private int pdfCreator1_FireKeyDown(object sender, IacKeyboardEventArgs e)
         {
-            if (_lastSelection != null && _lastSelection.Name != null && e.key == 9) //9 == tab
+            if (_lastSelection != null && _lastSelection.Name != null && e.key == (int)Keys.Tab)
             {
                 //ref for shift key code
                 // http://msdn.microsoft.com/en-us/library/system.windows.forms.control.modifierkeys.aspx
@@ -926,7 +920,7 @@ namespace allaVio.net
 
                 if (_objectOrder.ContainsKey(next))
                 {
-                    string nextName = _objectOrder.Where(x => x.Key == next).First().Value;
+                    string nextName = _objectOrder[next];
 
                     // Activating an empty name first drops the current activation, so the next
                     // object is activated from a neutral state.
@@ -1320,7 +1314,7 @@ namespace allaVio.net
 
             // No prompt is shown when the MDI parent is closing, so closing the main window does
             // not offer to save edits in this one.
-            if (pdfCreator1.Document.Modified != false && e.CloseReason != CloseReason.MdiFormClosing)
+            if (pdfCreator1.Document.Modified && e.CloseReason != CloseReason.MdiFormClosing)
             {
                 DialogResult dr = MessageBox.Show("Changes have been made to the form, would you like to save them?", "Save Changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk);
                 if (dr == DialogResult.Cancel)
