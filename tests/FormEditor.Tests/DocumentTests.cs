@@ -17,7 +17,7 @@ namespace FormEditor.Tests
     {
         private const int EditColour = 16777088;
 
-        // 2. Expired: VOID on every page (and file), locked. Live: unmarked, unlocked, coloured.
+        // Expired: VOID on every page (and file), locked. Live: unmarked, unlocked, coloured.
         [Fact]
         public void ExpiredFormsAreVoidAndLockedLiveFormsAreOpen()
         {
@@ -65,7 +65,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 2. Rule: day-first '/' dates only (a one-digit day and month tell the layouts apart).
+        // Rule: day-first '/' dates only (a one-digit day and month tell the layouts apart).
         [Theory]
         [InlineData("d/M/yyyy", true)]
         [InlineData("dd/MM/yyyy", true)]
@@ -85,7 +85,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 3. Caps upper-cases, a filler fills its group only, suppressors hide (or show) targets.
+        // Caps upper-cases, a filler fills its group only, suppressors hide (or show) targets.
         [Fact]
         public void FillingInAppliesCapsGroupsAndSuppressors()
         {
@@ -119,7 +119,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 4. Real Tab and Shift+Tab keys in the editor follow document order over the inputs.
+        // Real Tab and Shift+Tab keys in the editor follow document order over the inputs.
         [Fact]
         public void TabAndShiftTabMoveThroughInputsInDocumentOrder()
         {
@@ -154,7 +154,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 5. A sticky note's text shows while the mouse is over it and hides when it leaves.
+        // A sticky note's text shows while the mouse is over it and hides when it leaves.
         [Fact]
         public void StickyNoteShowsItsTextWhileTheMouseIsOverIt()
         {
@@ -177,7 +177,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 6. Cut and Copy put the editor's selection on the clipboard; Paste types it back in.
+        // Cut and Copy put the editor's selection on the clipboard; Paste types it back in.
         [Fact]
         public void CutCopyAndPasteInAFieldsEditor()
         {
@@ -206,7 +206,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 7. Format items, the font dialog and alignment change TextFont/HorzAlign; menus show it.
+        // Format items, the font dialog and alignment change TextFont/HorzAlign; menus show it.
         [Fact]
         public void FormatFontAndAlignmentChangeTheField()
         {
@@ -246,7 +246,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 12. Save twice (the file holds the last state), Save As (the window moves), Export.
+        // Save twice (the file holds the last state), Save As (the window moves), Export.
         [Fact]
         public void SaveSaveAsAndExport()
         {
@@ -292,7 +292,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 13. Email saves the document and hands its temp .pdf copy to the mail client.
+        // Email saves the document and hands its temp .pdf copy to the mail client.
         [Fact]
         public void EmailSavesAndAttachesAPdfCopy()
         {
@@ -317,7 +317,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 14. Print writes an image a page, without edit colours or notes, then restores them.
+        // Print writes an image a page, without edit colours or notes, then restores them.
         [Fact]
         public void PrintHidesEditColoursAndNotesWhilePrinting()
         {
@@ -348,7 +348,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 15. Closing with changes asks: Cancel keeps the window, No drops the edit, Yes saves it.
+        // Closing with changes asks: Cancel keeps the window, No drops the edit, Yes saves it.
         [Fact]
         public void ClosingWithChangesAsksToSave()
         {
@@ -379,7 +379,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 16. The page buttons and the zoom box follow the active document.
+        // The page buttons and the zoom box follow the active document.
         [Fact]
         public void PageButtonsAndZoomFollowTheActiveDocument()
         {
@@ -421,7 +421,7 @@ namespace FormEditor.Tests
             });
         }
 
-        // 17. Opening turns a filler's "\r\n" list separators into "\r".
+        // Opening turns a filler's "\r\n" list separators into "\r".
         [Fact]
         public void OpeningUsesSingleReturnsInFillerLists()
         {
